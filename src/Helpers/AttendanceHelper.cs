@@ -94,7 +94,7 @@ namespace HRMSMobAapp.Helpers
                 { new StringContent(location.Latitude.ToString()), "Latitude" },
                 { new StringContent(location.Longitude.ToString()), "Longitude" }
             };
-            var response = await httpClient.PostAsync("https://yourapi.com/punchin", content);
+            var response = await httpClient.PostAsync(ApiSettings.BaseUrl + "punchin", content);
             response.EnsureSuccessStatusCode();
         }
         /// <summary>
@@ -113,7 +113,7 @@ namespace HRMSMobAapp.Helpers
                 { new StringContent(location.Latitude.ToString()), "Latitude" },
                 { new StringContent(location.Longitude.ToString()), "Longitude" }
             };
-            var response = await httpClient.PostAsync("https://yourapi.com/punchout", content);
+            var response = await httpClient.PostAsync(ApiSettings.BaseUrl + "punchout", content);
             response.EnsureSuccessStatusCode();
         }
     }

@@ -64,7 +64,7 @@ public class TokenHandler : DelegatingHandler
             // A separate client is used so the refresh call bypasses this handler and cannot
             // recurse into itself.
             using var httpClient = new HttpClient();
-            httpClient.BaseAddress = new Uri("https://api.hrms.example/");
+            httpClient.BaseAddress = new Uri(ApiSettings.BaseUrl);
             var response = await httpClient.PostAsync("api/Login/refresh-token", content);
 
             if (response.IsSuccessStatusCode)
