@@ -1,0 +1,50 @@
+// Stand-in for the HRMS API server: signs in the users of users.json and rotates their tokens.
+// It holds no logic of the app.
+using System.Collections.Concurrent;
+using System.Security.Cryptography;
+using System.Text.Json.Nodes;
+
+public static class HrmsApi
+{
+    public static void Main(string[] args) => Create(args).Run();
+
+    // Listens where --urls says.
+    public static WebApplication Create(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(args);
+        builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+        var app = builder.Build();
+        var users = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "users.json")))!.AsArray();
+        // The refresh tokens still valid, each with its user; a refresh replaces the one it used.
+        var refreshTokens = new ConcurrentDictionary<string, JsonNode>();
+
+        (string AccessToken, string RefreshToken) Issue(JsonNode user)
+        {
+            var refreshToken = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
+            refreshTokens[refreshToken] = user;
+            return (Convert.ToHexString(RandomNumberGenerator.GetBytes(32)), refreshToken);
+        }
+
+        app.MapPost("api/Login/login", (Credentials credentials) =>
+        {
+            var user = users.FirstOrDefault(u => (string?)u!["UserName"] == credentials.UserName && (string?)u!["Password"] == credentials.Password);
+            if (user == null)
+                return Results.Unauthorized();
+            var employee = user.DeepClone().AsObject();
+            employee.Remove("Password");
+            (employee["Token"], employee["RefreshToken"]) = Issue(user);
+            return Results.Json(new JsonArray(employee));
+        });
+
+        app.MapPost("api/Login/refresh-token", (RefreshRequest request) =>
+            request.RefreshToken != null && refreshTokens.TryRemove(request.RefreshToken, out var user)
+                ? Results.Json(Issue(user) is var (accessToken, refreshToken) ? new { accessToken, refreshToken } : null)
+                : Results.Unauthorized());
+
+        return app;
+    }
+
+    record Credentials(string? UserName, string? Password);
+
+    record RefreshRequest(string? RefreshToken);
+}
