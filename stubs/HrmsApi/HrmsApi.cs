@@ -1,4 +1,5 @@
-// Stand-in for the HRMS API server: signs in the users of users.json and rotates their tokens.
+// Stand-in for the HRMS API server: signs in the users of users.json, rotates their tokens and
+// records their punches.
 // It holds no logic of the app.
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
@@ -40,6 +41,19 @@ public static class HrmsApi
             request.RefreshToken != null && refreshTokens.TryRemove(request.RefreshToken, out var user)
                 ? Results.Json(Issue(user) is var (accessToken, refreshToken) ? new { accessToken, refreshToken } : null)
                 : Results.Unauthorized());
+
+        // A punch is taken when the employee, company and branch agree with a user and the photo has bytes.
+        foreach (var kind in new[] { "punchin", "punchout" })
+            app.MapPost(kind, async (HttpRequest request) =>
+            {
+                var form = await request.ReadFormAsync();
+                var photo = form.Files["photo"];
+                if (photo == null || photo.Length == 0 || !users.Any(u => (string?)u!["EmpCode"] == form["EmpCode"]
+                        && u["CompanyID"]!.ToString() == form["CompanyID"] && u["BranchID"]!.ToString() == form["BranchID"]))
+                    return Results.BadRequest();
+                Console.WriteLine($"{kind} {form["EmpCode"]} at {DateTime.Now:yyyy-MM-dd HH:mm:ss} from {form["Latitude"]},{form["Longitude"]}");
+                return Results.Ok();
+            });
 
         return app;
     }

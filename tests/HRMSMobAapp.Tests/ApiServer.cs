@@ -25,6 +25,13 @@ public sealed class ApiServer : IDisposable
         ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_storage))!
         : [];
 
+    public void Remove(string key)
+    {
+        var stored = Stored();
+        stored.Remove(key);
+        File.WriteAllText(_storage, JsonSerializer.Serialize(stored));
+    }
+
     public void Forget() => File.Delete(_storage);
 
     public void Dispose()
