@@ -1,6 +1,5 @@
 // Stand-in for the HRMS API server: signs in the users of users.json, rotates their tokens and
-// records their punches.
-// It holds no logic of the app.
+// records their punches. It holds no logic of the app.
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
@@ -38,9 +37,12 @@ public static class HrmsApi
         });
 
         app.MapPost("api/Login/refresh-token", (RefreshRequest request) =>
-            request.RefreshToken != null && refreshTokens.TryRemove(request.RefreshToken, out var user)
-                ? Results.Json(Issue(user) is var (accessToken, refreshToken) ? new { accessToken, refreshToken } : null)
-                : Results.Unauthorized());
+        {
+            if (request.RefreshToken == null || !refreshTokens.TryRemove(request.RefreshToken, out var user))
+                return Results.Unauthorized();
+            var (accessToken, refreshToken) = Issue(user);
+            return Results.Json(new { accessToken, refreshToken });
+        });
 
         // A punch is taken when the employee, company and branch agree with a user and the photo has bytes.
         foreach (var kind in new[] { "punchin", "punchout" })
