@@ -5,10 +5,8 @@ public class MainPageTests
     [Fact]
     public void ShowHideRevealsThenHidesThePassword()
     {
-        var shown = PhoneSession.Run("PasswordEntry=secret", "tap ShowHideButton");
-        Assert.Contains("PasswordEntry: secret\n[ShowHideButton] eyeopen", PhoneSession.LastScreen(shown));
-
-        shown = PhoneSession.Run("PasswordEntry=secret", "tap ShowHideButton", "tap ShowHideButton");
+        var shown = PhoneSession.Run("PasswordEntry=secret", "tap ShowHideButton", "tap ShowHideButton");
+        Assert.Contains("PasswordEntry: secret\n[ShowHideButton] eyeopen", shown);
         Assert.Contains("PasswordEntry: ******\n[ShowHideButton] eyeslash", PhoneSession.LastScreen(shown));
     }
 
