@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Media;
@@ -91,8 +92,8 @@ namespace HRMSMobAapp.Helpers
                 { new StringContent(companyId), "CompanyID" },
                 { new StringContent(branchId), "BranchID" },
                 { new StringContent(empCode), "EmpCode" },
-                { new StringContent(location.Latitude.ToString()), "Latitude" },
-                { new StringContent(location.Longitude.ToString()), "Longitude" }
+                { new StringContent(location.Latitude.ToString(CultureInfo.InvariantCulture)), "Latitude" },
+                { new StringContent(location.Longitude.ToString(CultureInfo.InvariantCulture)), "Longitude" }
             };
             var response = await httpClient.PostAsync(ApiSettings.BaseUrl + "punchin", content);
             response.EnsureSuccessStatusCode();
@@ -110,8 +111,8 @@ namespace HRMSMobAapp.Helpers
                 { new StringContent(companyId), "CompanyID" },
                 { new StringContent(branchId), "BranchID" },
                 { new StringContent(empCode), "EmpCode" },
-                { new StringContent(location.Latitude.ToString()), "Latitude" },
-                { new StringContent(location.Longitude.ToString()), "Longitude" }
+                { new StringContent(location.Latitude.ToString(CultureInfo.InvariantCulture)), "Latitude" },
+                { new StringContent(location.Longitude.ToString(CultureInfo.InvariantCulture)), "Longitude" }
             };
             var response = await httpClient.PostAsync(ApiSettings.BaseUrl + "punchout", content);
             response.EnsureSuccessStatusCode();

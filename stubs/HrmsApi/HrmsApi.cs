@@ -1,6 +1,7 @@
 // Stand-in for the HRMS API server: signs in the users of users.json, rotates their tokens and
 // records their punches. It holds no logic of the app.
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 
@@ -44,14 +45,17 @@ public static class HrmsApi
             return Results.Json(new { accessToken, refreshToken });
         });
 
-        // A punch is taken when the employee, company and branch agree with a user and the photo has bytes.
+        // A punch is taken when the employee, company and branch agree with a user, the photo has bytes
+        // and the position is two numbers in invariant culture.
         foreach (var kind in new[] { "punchin", "punchout" })
             app.MapPost(kind, async (HttpRequest request) =>
             {
                 var form = await request.ReadFormAsync();
                 var photo = form.Files["photo"];
                 if (photo == null || photo.Length == 0 || !users.Any(u => (string?)u!["EmpCode"] == form["EmpCode"]
-                        && u["CompanyID"]!.ToString() == form["CompanyID"] && u["BranchID"]!.ToString() == form["BranchID"]))
+                        && u["CompanyID"]!.ToString() == form["CompanyID"] && u["BranchID"]!.ToString() == form["BranchID"])
+                        || !double.TryParse(form["Latitude"], NumberStyles.Float, CultureInfo.InvariantCulture, out _)
+                        || !double.TryParse(form["Longitude"], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                     return Results.BadRequest();
                 Console.WriteLine($"{kind} {form["EmpCode"]} at {DateTime.Now:yyyy-MM-dd HH:mm:ss} from {form["Latitude"]},{form["Longitude"]}");
                 return Results.Ok();

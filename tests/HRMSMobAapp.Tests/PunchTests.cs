@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace HRMSMobAapp.Tests;
 
 public class PunchTests : IClassFixture<ApiServer>
@@ -18,10 +20,22 @@ public class PunchTests : IClassFixture<ApiServer>
 
     static string[] Alerts(string shown) => shown.Split('\n').Where(line => line.StartsWith("Alert: ")).ToArray();
 
-    [Fact]
-    public void PunchButtonPunchesInThenOut()
+    // A phone whose culture writes a decimal comma still sends the position in invariant culture.
+    [Theory]
+    [InlineData("en-US")]
+    [InlineData("de-DE")]
+    public void PunchButtonPunchesInThenOut(string culture)
     {
-        var shown = PhoneSession.Run([.. SignIn, "tap btnPunch", "OK", "tap btnPunch", "OK"]);
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+        string shown;
+        try
+        {
+            shown = PhoneSession.Run([.. SignIn, "tap btnPunch", "OK", "tap btnPunch", "OK"]);
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+        }
         Assert.Equal(["Alert: Attendance: Punch-In recorded successfully. [OK]", "Alert: Attendance: Punch-Out recorded successfully. [OK]"], Alerts(shown));
     }
 
