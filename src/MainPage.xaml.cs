@@ -55,20 +55,20 @@ public partial class MainPage : ContentPage
 
             // Each entry in the response overwrites the same keys, so if several come back, the
             // last one's values are the ones kept.
-            foreach (Models.LoginResponse result1 in response)
+            foreach (var loginResponse in response)
             {
                 // Save tokens securely
-                await SecureStorage.SetAsync("auth_token", result1.Token);
-                await SecureStorage.SetAsync("refresh_token", result1.RefreshToken);
-                await SecureStorage.SetAsync("UserID", result1.UserID.ToString());
-                await SecureStorage.SetAsync("UserName", result1.UserName);
-                await SecureStorage.SetAsync("CompanyID", result1.CompanyID.ToString());
-                await SecureStorage.SetAsync("CompanyName", result1.Company);
-                await SecureStorage.SetAsync("BranchID", result1.BranchID.ToString());
-                await SecureStorage.SetAsync("BranchName", result1.Branch);
-                await SecureStorage.SetAsync("EmpID", result1.EmpID.ToString());
-                await SecureStorage.SetAsync("EmpCode", result1.EmpCode);
-                await SecureStorage.SetAsync("EmpName", result1.EmpName);
+                await SecureStorage.SetAsync("auth_token", loginResponse.Token);
+                await SecureStorage.SetAsync("refresh_token", loginResponse.RefreshToken);
+                await SecureStorage.SetAsync("UserID", loginResponse.UserID.ToString());
+                await SecureStorage.SetAsync("UserName", loginResponse.UserName);
+                await SecureStorage.SetAsync("CompanyID", loginResponse.CompanyID.ToString());
+                await SecureStorage.SetAsync("CompanyName", loginResponse.Company);
+                await SecureStorage.SetAsync("BranchID", loginResponse.BranchID.ToString());
+                await SecureStorage.SetAsync("BranchName", loginResponse.Branch);
+                await SecureStorage.SetAsync("EmpID", loginResponse.EmpID.ToString());
+                await SecureStorage.SetAsync("EmpCode", loginResponse.EmpCode);
+                await SecureStorage.SetAsync("EmpName", loginResponse.EmpName);
             }
 
             // Navigate to Landing Page
