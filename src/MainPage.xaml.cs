@@ -96,7 +96,7 @@ public partial class MainPage : ContentPage
         // Returning true stops the default back action, so the page stays open while ConfirmExit
         // shows its dialog; ConfirmExit is not awaited because this override must return
         // synchronously.
-        return true; // Prevent default behaviorZ
+        return true; // Prevent default behavior
     }
 
     private async void ConfirmExit()
