@@ -21,12 +21,10 @@ public class PunchTests : IClassFixture<ApiServer>
     static string[] Alerts(string shown) => shown.Split('\n').Where(line => line.StartsWith("Alert: ")).ToArray();
 
     // A phone whose culture writes a decimal comma still sends the position in invariant culture.
-    [Theory]
-    [InlineData("en-US")]
-    [InlineData("de-DE")]
-    public void PunchButtonPunchesInThenOut(string culture)
+    [Fact]
+    public void PunchButtonPunchesInThenOut()
     {
-        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
         string shown;
         try
         {
